@@ -435,11 +435,11 @@ public class ProphecyList {
 
         pBegin = m_pHead.getNext;
 
-        while(pBegin.getNext != m_pTail) {
+        while(pBegin != m_pTail) {
             nCurrent = (int)(pBegin.getCount);
-            nEqualCount = (int)0;
+            nEqualCount = (int)1;
             
-            for(pMove = pBegin.getNext; pMove.getNext != m_pTail; pMove = pMove.getNext) {
+            for(pMove = pBegin.getNext; pMove != m_pTail; pMove = pMove.getNext) {
                 if(pMove.getCount == nCurrent) {
                     nEqualCount ++;
                 }

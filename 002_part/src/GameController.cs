@@ -522,7 +522,7 @@ public class GameController : MonoBehaviour
 						else
 							stoneWhite.transform.localScale = new Vector3 (0.2F, 0.2F, 1);
 						
-						GameObject stone = (GameObject)Instantiate(stoneWhite, fStonePos, Quaternion.identity);
+						stone = (GameObject)Instantiate(stoneWhite, fStonePos, Quaternion.identity);
 						
 						arrayWhiteStone.Add(stone);
 						signTop.ChangeMessage(2, m_bZoom);
@@ -845,108 +845,108 @@ public class GameController : MonoBehaviour
 				case "0":
 				m_pStageData[0].stage1clear = "1";
 				strTime = "Stage1 : " + m_pTimerManager.GetTime();
-				// The stored best time is replaced when it sorts before the new text, or when it
+				// The stored best time is replaced when it sorts after the new text, or when it
 				// still holds the unset "StageN : 0" value. The comparison works on the whole
 				// string, not on a number.
-				if(m_pStageData[0].stage1time.CompareTo(strTime) < 0 || m_pStageData[0].stage1time.Equals("Stage1 : 0"))
+				if(m_pStageData[0].stage1time.CompareTo(strTime) > 0 || m_pStageData[0].stage1time.Equals("Stage1 : 0"))
 					m_pStageData[0].stage1time = strTime;
 				break;
 				
 				case "1":
 				m_pStageData[0].stage2clear = "1";
 				strTime = "Stage2 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage2time.CompareTo(strTime) < 0 || m_pStageData[0].stage2time.Equals("Stage2 : 0"))
+				if(m_pStageData[0].stage2time.CompareTo(strTime) > 0 || m_pStageData[0].stage2time.Equals("Stage2 : 0"))
 					m_pStageData[0].stage2time = strTime;
 				break;
 				
 				case "2":
 				m_pStageData[0].stage3clear = "1";
 				strTime = "Stage3 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage3time.CompareTo(strTime) < 0 || m_pStageData[0].stage3time.Equals("Stage3 : 0"))
+				if(m_pStageData[0].stage3time.CompareTo(strTime) > 0 || m_pStageData[0].stage3time.Equals("Stage3 : 0"))
 					m_pStageData[0].stage3time = strTime;
 				break;
 				
 				case "3":
 				m_pStageData[0].stage4clear = "1";
 				strTime = "Stage4 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage4time.CompareTo(strTime) < 0 || m_pStageData[0].stage4time.Equals("Stage4 : 0"))
+				if(m_pStageData[0].stage4time.CompareTo(strTime) > 0 || m_pStageData[0].stage4time.Equals("Stage4 : 0"))
 					m_pStageData[0].stage4time = strTime;
 				break;
 				
 				case "4":
 				m_pStageData[0].stage5clear = "1";
 				strTime = "Stage5 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage5time.CompareTo(strTime) < 0 || m_pStageData[0].stage5time.Equals("Stage5 : 0"))
+				if(m_pStageData[0].stage5time.CompareTo(strTime) > 0 || m_pStageData[0].stage5time.Equals("Stage5 : 0"))
 					m_pStageData[0].stage5time = strTime;
 				break;
 				
 				case "5":
 				m_pStageData[0].stage6clear = "1";
 				strTime = "Stage6 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage6time.CompareTo(strTime) < 0 || m_pStageData[0].stage6time.Equals("Stage6 : 0"))
+				if(m_pStageData[0].stage6time.CompareTo(strTime) > 0 || m_pStageData[0].stage6time.Equals("Stage6 : 0"))
 					m_pStageData[0].stage6time = strTime;
 				break;
 				
 				case "6":
 				m_pStageData[0].stage7clear = "1";
 				strTime = "Stage7 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage7time.CompareTo(strTime) < 0 || m_pStageData[0].stage7time.Equals("Stage7 : 0"))
+				if(m_pStageData[0].stage7time.CompareTo(strTime) > 0 || m_pStageData[0].stage7time.Equals("Stage7 : 0"))
 					m_pStageData[0].stage7time = strTime;
 				break;
 				
 				case "7":
 				m_pStageData[0].stage8clear = "1";
 				strTime = "Stage8 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage8time.CompareTo(strTime) < 0 || m_pStageData[0].stage8time.Equals("Stage8 : 0"))
+				if(m_pStageData[0].stage8time.CompareTo(strTime) > 0 || m_pStageData[0].stage8time.Equals("Stage8 : 0"))
 					m_pStageData[0].stage8time = strTime;
 				break;
 				
 				case "8":
 				m_pStageData[0].stage9clear = "1";
 				strTime = "Stage9 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage9time.CompareTo(strTime) < 0 || m_pStageData[0].stage9time.Equals("Stage9 : 0"))
+				if(m_pStageData[0].stage9time.CompareTo(strTime) > 0 || m_pStageData[0].stage9time.Equals("Stage9 : 0"))
 					m_pStageData[0].stage9time = strTime;
 				break;
 				
 				case "9":
 				m_pStageData[0].stage10clear = "1";
 				strTime = "Stage10 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage10time.CompareTo(strTime) < 0 || m_pStageData[0].stage10time.Equals("Stage10 : 0"))
+				if(m_pStageData[0].stage10time.CompareTo(strTime) > 0 || m_pStageData[0].stage10time.Equals("Stage10 : 0"))
 					m_pStageData[0].stage10time = strTime;
 				break;
 				
 				case "10":
 				m_pStageData[0].stage11clear = "1";
 				strTime = "Stage11 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage11time.CompareTo(strTime) < 0 || m_pStageData[0].stage11time.Equals("Stage11 : 0"))
+				if(m_pStageData[0].stage11time.CompareTo(strTime) > 0 || m_pStageData[0].stage11time.Equals("Stage11 : 0"))
 					m_pStageData[0].stage11time = strTime;
 				break;
 				
 				case "11":
 				m_pStageData[0].stage12clear = "1";
 				strTime = "Stage12 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage12time.CompareTo(strTime) < 0 || m_pStageData[0].stage12time.Equals("Stage12 : 0"))
+				if(m_pStageData[0].stage12time.CompareTo(strTime) > 0 || m_pStageData[0].stage12time.Equals("Stage12 : 0"))
 					m_pStageData[0].stage12time = strTime;
 				break;
 				
 				case "12":
 				m_pStageData[0].stage13clear = "1";
 				strTime = "Stage13 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage13time.CompareTo(strTime) < 0 || m_pStageData[0].stage13time.Equals("Stage13 : 0"))
+				if(m_pStageData[0].stage13time.CompareTo(strTime) > 0 || m_pStageData[0].stage13time.Equals("Stage13 : 0"))
 					m_pStageData[0].stage13time = strTime;
 				break;
 				
 				case "13":
 				m_pStageData[0].stage14clear = "1";
 				strTime = "Stage14 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage14time.CompareTo(strTime) < 0 || m_pStageData[0].stage14time.Equals("Stage14 : 0"))
+				if(m_pStageData[0].stage14time.CompareTo(strTime) > 0 || m_pStageData[0].stage14time.Equals("Stage14 : 0"))
 					m_pStageData[0].stage14time = strTime;
 				break;
 				
 				case "14":
 				m_pStageData[0].stage15clear = "1";
 				strTime = "Stage15 : " + m_pTimerManager.GetTime();
-				if(m_pStageData[0].stage15time.CompareTo(strTime) < 0 || m_pStageData[0].stage15time.Equals("Stage15 : 0"))
+				if(m_pStageData[0].stage15time.CompareTo(strTime) > 0 || m_pStageData[0].stage15time.Equals("Stage15 : 0"))
 					m_pStageData[0].stage15time = strTime;
 				break;
 			}
@@ -956,7 +956,7 @@ public class GameController : MonoBehaviour
 			// In free mode a single shared AI time is kept, using the same replacement rule as the
 			// stages.
 			strTime = "AI Mode : " + m_pTimerManager.GetTime();
-			if(m_pStageData[0].aitime.CompareTo(strTime) < 0 || m_pStageData[0].aitime.Equals("AI Mode : 0"))
+			if(m_pStageData[0].aitime.CompareTo(strTime) > 0 || m_pStageData[0].aitime.Equals("AI Mode : 0"))
 				m_pStageData[0].aitime = strTime;
 		}
 		
