@@ -55,7 +55,7 @@ public static class Player
 
 		if (w[0] == "click" && w.Length == 3)
 			Click(float.Parse(w[1]), float.Parse(w[2]));
-		else if (w[0] == "press") {
+		else if (w[0] == "press" && w.Length > 1) {
 			KeyValuePair<string, Rect> pButton = GUI.drawn.Find(b => b.Key == line.Trim().Substring(6));
 			if (pButton.Key == null)
 				strNote = "no button " + line.Trim().Substring(6) + "\n";

@@ -64,23 +64,22 @@ public class GameTests
 		return pAI;
 	}
 
-	// One black move, as the game's own AI would play black, or the first allowed point.
+	// One black move, as the game's own AI would play black, or the first allowed point; null when none is left.
 	static string Step(string strScreen)
 	{
 		OmokAI pAI = Board(strScreen);
 		pAI.isProphecy(0, 1);
-		int nX = pAI.getNextX, nY = pAI.getNextY;
-		for (int i = 0; nX < 0 || At(strScreen, nX, nY) != '.' || pAI.isDoubleThree(nX, nY, 0) > 1; i++) {
-			nX = i % 19;
-			nY = i / 19;
-		}
-		return Click(nX, nY);
+		int nPoint = pAI.getNextX + pAI.getNextY * 19;
+		if (pAI.getNextX < 0 || At(strScreen, nPoint % 19, nPoint / 19) != '.' || pAI.isDoubleThree(nPoint % 19, nPoint / 19, 0) > 1)
+			nPoint = Enumerable.Range(0, 361).FirstOrDefault(p => At(strScreen, p % 19, p / 19) == '.' && pAI.isDoubleThree(p % 19, p / 19, 0) < 2, -1);
+		return nPoint < 0 ? null : Click(nPoint % 19, nPoint / 19);
 	}
 
+	// Black plays on until the sign tells who won, or the board is full.
 	static string PlayOut(string strScreen)
 	{
-		for (int i = 0; i < 180 && !Line(strScreen, "Sign").Contains("wins"); i++)
-			strScreen = Step(strScreen);
+		for (string strNext = strScreen; strNext != null; strNext = Line(strNext, "Sign").Contains("wins") ? null : Step(strNext))
+			strScreen = strNext;
 		return strScreen;
 	}
 
@@ -148,20 +147,21 @@ public class GameTests
 		Assert.Equal(1, Count(s, 'X'));
 
 		// Play on until black has a point that makes two open threes.
-		for (int i = 0; i < 2000; i++) {
-			OmokAI pAI = Board(s);
-			int nPoint = Enumerable.Range(0, 361).FirstOrDefault(p => At(s, p % 19, p / 19) == '.' && pAI.isDoubleThree(p % 19, p / 19, 0) > 1, -1);
+		int nPoint = -1;
+		for (int nGame = 0; nGame < 40 && nPoint < 0; nGame++, s = Player.Run("reset")) {
+			for (; s != null && !Line(s, "Sign").Contains("wins") && nPoint < 0; s = nPoint < 0 ? Step(s) : s) {
+				OmokAI pAI = Board(s);
+				nPoint = Enumerable.Range(0, 361).FirstOrDefault(p => At(s, p % 19, p / 19) == '.' && pAI.isDoubleThree(p % 19, p / 19, 0) > 1, -1);
+			}
 			if (nPoint >= 0) {
 				int nBlack = Count(s, 'X');
 				s = Click(nPoint % 19, nPoint / 19);
 				Assert.Equal("Sign: Double three", Line(s, "Sign"));
 				Assert.Contains("\nvibrate\n", s);
 				Assert.Equal(nBlack, Count(s, 'X'));
-				break;
 			}
-			s = Line(s, "Sign").Contains("wins") ? Player.Run("reset") : Step(s);
-			Assert.True(i < 1999);
 		}
+		Assert.True(nPoint >= 0);
 
 		// With the vibration off in the save, a refused move is silent.
 		SetOption("1", "0");

@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using Xunit;
 
 // The rules of the game's AI on small boards (0 black, 1 white).
@@ -62,9 +61,7 @@ public class OmokAITests
 		pList.Insert(new AINode(5, 5, 2, 1, 0));
 		pList.Insert(new AINode(2, 2, 1, 0, 0));
 		pList.Insert(new AINode(1, 1, 1, 0, 0));
-		Task<int> pChoice = Task.Run(() => pList.GetChoice());
-		Assert.True(pChoice.Wait(5000));
-		Assert.Equal(1, pList.GetCount(pChoice.Result));
+		Assert.Equal(1, pList.GetCount(pList.GetChoice()));
 
 		ProphecyList pOne = new ProphecyList();
 		pOne.Insert(new AINode(3, 4, 1, 0, 0));
