@@ -328,6 +328,10 @@ public class GameTests
 		Scenes.Load("game");
 		string s = Player.Run("");
 		Assert.Equal("XXOO", "" + At(s, 9, 8) + At(s, 9, 10) + At(s, 10, 9) + At(s, 8, 9));
+
+		// Serialized bytes above 127 come back as they were.
+		SecureStore.Save("Probe", 200);
+		Assert.Equal(200, SecureStore.Load<int>("Probe"));
 	}
 
 	[Fact]

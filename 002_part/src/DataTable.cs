@@ -186,7 +186,7 @@ public class ProphecyList {
                 else if(pFirst.getCount == pNewNode.getCount) {
                     // 보다 위에 있는지 체크
                     if(pFirst.getNext.getCount != -99) {
-                        for(; pFirst.getNext.getCount != -99; pFirst = pFirst.getNext) {
+                        for(; pFirst.getCount != -99; pFirst = pFirst.getNext) {
                             if(pFirst.getCount == pNewNode.getCount) {
                                 if(pFirst.getPoint <= pNewNode.getPoint) {
                                     pSecond = pFirst.getPrev;
@@ -228,6 +228,10 @@ public class ProphecyList {
                         }
                     }
                     else {
+                        if(pFirst.getPoint > pNewNode.getPoint) {
+                            pFirst = pFirst.getNext;
+                        }
+
                         pSecond = pFirst.getPrev;
 
                         pNewNode.getPrev = pSecond;
@@ -327,7 +331,7 @@ public class ProphecyList {
             if(pDelete.getCount == 2) {
                 nFlag = 0;
                 pFind = m_pHead.getNext;
-                for(; pFind.getNext.getCount != -99; pFind = pFind.getNext) {
+                for(; pFind.getCount != -99; pFind = pFind.getNext) {
                     if((pFind.getX == pDelete.getX) &&
                             (pFind.getY == pDelete.getY) &&
                             (pFind.getCount == pDelete.getCount) &&

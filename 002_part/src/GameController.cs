@@ -784,10 +784,10 @@ public class GameController : MonoBehaviour
 			// turn. A colour with no stones left resets its last-position marker to -1.
 			if(nCount > 0) {
 				nCount -= 1;
-				// The grid cell is recovered from the stone's world position. This only works
-				// because every stone is placed exactly at start + cell*spacing.
-				nPosX = (int)((((GameObject)arrayBlackStone[nCount]).transform.position.x-m_fStart.x) / m_fSpace.x);
-				nPosY = (int)((((GameObject)arrayBlackStone[nCount]).transform.position.y-m_fStart.y) / m_fSpace.y);
+				// The grid cell is recovered from the stone's world position, measured from half a
+				// spacing before the first line so that truncating rounds to the nearest cell.
+				nPosX = (int)((((GameObject)arrayBlackStone[nCount]).transform.position.x-m_fPosStart.x) / m_fSpace.x);
+				nPosY = (int)((((GameObject)arrayBlackStone[nCount]).transform.position.y-m_fPosStart.y) / m_fSpace.y);
 				
 				// AI Method set
 				m_pAI.SetPosition(nPosX, nPosY, -1);
@@ -806,8 +806,8 @@ public class GameController : MonoBehaviour
 			nCount = arrayWhiteStone.Count;
 			if(nCount > 0) {
 				nCount -= 1;
-				nPosX = (int)((((GameObject)arrayWhiteStone[nCount]).transform.position.x-m_fStart.x) / m_fSpace.x);
-				nPosY = (int)((((GameObject)arrayWhiteStone[nCount]).transform.position.y-m_fStart.y) / m_fSpace.y);
+				nPosX = (int)((((GameObject)arrayWhiteStone[nCount]).transform.position.x-m_fPosStart.x) / m_fSpace.x);
+				nPosY = (int)((((GameObject)arrayWhiteStone[nCount]).transform.position.y-m_fPosStart.y) / m_fSpace.y);
 				
 				// AI Method set
 				m_pAI.SetPosition(nPosX, nPosY, -1);

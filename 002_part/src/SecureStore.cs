@@ -37,7 +37,7 @@ public class SecureStore : MonoBehaviour
         {
 			bFormatter.Serialize(mStream, instance);
 			
-			string encryptData = Encrypt(Encoding.ASCII.GetString(mStream.ToArray()));
+			string encryptData = Encrypt(Encoding.GetEncoding("iso-8859-1").GetString(mStream.ToArray()));
 			PlayerPrefs.SetString(name, encryptData);		
         }        
     }
@@ -48,7 +48,7 @@ public class SecureStore : MonoBehaviour
             return default(T);
         
         BinaryFormatter bFormatter = new BinaryFormatter();
-        using (MemoryStream mStream = new MemoryStream(Encoding.ASCII.GetBytes(Decrypt(PlayerPrefs.GetString(name)))))
+        using (MemoryStream mStream = new MemoryStream(Encoding.GetEncoding("iso-8859-1").GetBytes(Decrypt(PlayerPrefs.GetString(name)))))
         {
             return (T)(bFormatter.Deserialize(mStream));
         }
