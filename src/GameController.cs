@@ -31,7 +31,7 @@ public class GameController : MonoBehaviour
 	Vector3 m_fPosStart;
 	Vector3 m_fSpace;
 	int[] m_nBoard;
-	Vector3 m_nMousePosition;
+	Vector3 m_fMousePosition;
 	bool m_bDone;
 	int m_nBlackPos = -1;
 	int m_nWhitePos = -1;
@@ -128,9 +128,9 @@ public class GameController : MonoBehaviour
 		
 		m_fCursorX = 9;
 		m_fCursorY = 9;
-		stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-					 (float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-					 (float)-2);
+		stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+					 (m_fCursorY*m_fSpace.y)+m_fStart.y,
+					 -2);
 		
 		// Insert - check open flag
 		if( !DataModeler.IsSecureData() ) {
@@ -183,8 +183,8 @@ public class GameController : MonoBehaviour
 		}
 		else if(Input.touchCount == 1)
 		{
-			Touch fTouch = Input.GetTouch(0);
-			if(fTouch.phase == TouchPhase.Began)
+			Touch pTouch = Input.GetTouch(0);
+			if(pTouch.phase == TouchPhase.Began)
 				m_bMove = false;
 			else if(Input.GetTouch(0).phase == TouchPhase.Canceled)
 				m_bMove = true;
@@ -221,8 +221,8 @@ public class GameController : MonoBehaviour
 		
 		else if (Input.touchCount == 1)
 		{
-			Touch fTouch = Input.GetTouch (0);
-			if( fTouch.phase == TouchPhase.Moved )
+			Touch pTouch = Input.GetTouch (0);
+			if( pTouch.phase == TouchPhase.Moved )
 			{
 				if(m_bZoom)
 				{
@@ -257,11 +257,11 @@ public class GameController : MonoBehaviour
 				// Drags and pinches do not.
 				if(!m_bMove)
 				{
-					m_nMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-					m_nMousePosition.z = 0;
+					m_fMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+					m_fMousePosition.z = 0;
 					
-					if(m_nMousePosition.x >= m_fStart.x-(m_fSpace.x/2) && m_nMousePosition.x <= m_fEnd.x+(m_fSpace.x/2)
-						&& m_nMousePosition.y >= m_fStart.y-(m_fSpace.y/2) && m_nMousePosition.y <= m_fEnd.y+(m_fSpace.y/2))
+					if(m_fMousePosition.x >= m_fStart.x-(m_fSpace.x/2) && m_fMousePosition.x <= m_fEnd.x+(m_fSpace.x/2)
+						&& m_fMousePosition.y >= m_fStart.y-(m_fSpace.y/2) && m_fMousePosition.y <= m_fEnd.y+(m_fSpace.y/2))
 					{
 						if(m_bDone)
 							return;
@@ -271,8 +271,7 @@ public class GameController : MonoBehaviour
 							m_pTimerManager.OnTimerStart();
 						}
 						
-						Vector3 fSetPos = new Vector3(0, 0, 0);
-						fSetPos = m_nMousePosition - m_fPosStart;
+						Vector3 fSetPos = m_fMousePosition - m_fPosStart;
 						
 						// The hit test above only lets taps through within half a spacing of the
 						// outer lines, so fSetPos is never negative here and the cast truncates
@@ -292,7 +291,7 @@ public class GameController : MonoBehaviour
 		else {
 			if( Input.GetMouseButtonDown(0) && !m_bMove )
 			{
-				m_nMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				m_fMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				m_pVec3Position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			}
 
@@ -300,7 +299,7 @@ public class GameController : MonoBehaviour
 			{
 				Vector3 fMouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				
-				if(m_nMousePosition != fMouse)
+				if(m_fMousePosition != fMouse)
 				{
 					m_bMove = true;
 					if(m_bZoom)
@@ -333,11 +332,11 @@ public class GameController : MonoBehaviour
 				// Releasing after a drag only clears the drag flag and does not place a stone.
 				if(!m_bMove)
 				{
-					m_nMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-					m_nMousePosition.z = 0;
+					m_fMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+					m_fMousePosition.z = 0;
 					
-					if(m_nMousePosition.x >= m_fStart.x-(m_fSpace.x/2) && m_nMousePosition.x <= m_fEnd.x+(m_fSpace.x/2)
-						&& m_nMousePosition.y >= m_fStart.y-(m_fSpace.y/2) && m_nMousePosition.y <= m_fEnd.y+(m_fSpace.y/2))
+					if(m_fMousePosition.x >= m_fStart.x-(m_fSpace.x/2) && m_fMousePosition.x <= m_fEnd.x+(m_fSpace.x/2)
+						&& m_fMousePosition.y >= m_fStart.y-(m_fSpace.y/2) && m_fMousePosition.y <= m_fEnd.y+(m_fSpace.y/2))
 					{
 						if(m_bDone)
 							return;
@@ -347,8 +346,7 @@ public class GameController : MonoBehaviour
 							m_pTimerManager.OnTimerStart();
 						}
 						
-						Vector3 fSetPos = new Vector3(0, 0, 0);
-						fSetPos = m_nMousePosition - m_fPosStart;
+						Vector3 fSetPos = m_fMousePosition - m_fPosStart;
 						
 						int nX = (int)(fSetPos.x/m_fSpace.x);
 						int nY = (int)(fSetPos.y/m_fSpace.y);
@@ -471,9 +469,9 @@ public class GameController : MonoBehaviour
 				// Insert cursor position
 				m_fCursorX = nX;
 				m_fCursorY = nY;
-				stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-							(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-							(float)-2);
+				stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+							(m_fCursorY*m_fSpace.y)+m_fStart.y,
+							-2);
 				
 				////////////////////////////////////////////
 				////////////////////////////////////////////
@@ -530,9 +528,9 @@ public class GameController : MonoBehaviour
 						// Insert cursor position
 						m_fCursorX = nX;
 						m_fCursorY = nY;
-						stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-							(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-							(float)-2);
+						stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+							(m_fCursorY*m_fSpace.y)+m_fStart.y,
+							-2);
 					}
 					
 				}
@@ -586,9 +584,9 @@ public class GameController : MonoBehaviour
 		if(m_fCursorY < 18)
 		{
 			m_fCursorY += 1;
-			stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-				(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-				(float)-2);
+			stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+				(m_fCursorY*m_fSpace.y)+m_fStart.y,
+				-2);
 		}
 	}
 	
@@ -598,9 +596,9 @@ public class GameController : MonoBehaviour
 		if(m_fCursorY > 0)
 		{
 			m_fCursorY -= 1;
-			stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-				(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-				(float)-2);
+			stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+				(m_fCursorY*m_fSpace.y)+m_fStart.y,
+				-2);
 		}
 	}
 	
@@ -610,9 +608,9 @@ public class GameController : MonoBehaviour
 		if(m_fCursorX > 0)
 		{
 			m_fCursorX -= 1;
-			stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-				(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-				(float)-2);
+			stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+				(m_fCursorY*m_fSpace.y)+m_fStart.y,
+				-2);
 		}
 	}
 	
@@ -622,9 +620,9 @@ public class GameController : MonoBehaviour
 		if(m_fCursorX < 18)
 		{
 			m_fCursorX += 1;
-			stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-				(float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-				(float)-2);
+			stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+				(m_fCursorY*m_fSpace.y)+m_fStart.y,
+				-2);
 		}
 	}
 	
@@ -757,9 +755,9 @@ public class GameController : MonoBehaviour
 		// The cursor returns to the centre point 9,9, which is cell 180.
 		m_fCursorX = 9;
 		m_fCursorY = 9;
-		stoneCursor.transform.position = new Vector3((float)(m_fCursorX*m_fSpace.x)+m_fStart.x,
-					 (float)(m_fCursorY*m_fSpace.y)+m_fStart.y,
-					 (float)-2);
+		stoneCursor.transform.position = new Vector3((m_fCursorX*m_fSpace.x)+m_fStart.x,
+					 (m_fCursorY*m_fSpace.y)+m_fStart.y,
+					 -2);
 		
 		// Stage
 		if(m_pStageData[0].mode == "1") {
@@ -795,7 +793,6 @@ public class GameController : MonoBehaviour
 				Destroy((GameObject)arrayBlackStone[nCount]);
 				arrayBlackStone.RemoveAt(nCount);
 				
-				nCount = arrayBlackStone.Count - 1;
 				m_nBlackPos = nPosX + (nPosY * 19);
 				m_nBoard[m_nBlackPos] = -1;
 			}
@@ -815,7 +812,6 @@ public class GameController : MonoBehaviour
 				Destroy((GameObject)arrayWhiteStone[nCount]);
 				arrayWhiteStone.RemoveAt(nCount);
 				
-				nCount = arrayWhiteStone.Count - 1;
 				m_nWhitePos = nPosX + (nPosY * 19);
 				m_nBoard[m_nWhitePos] = -1;
 			}
