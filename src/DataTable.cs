@@ -312,8 +312,8 @@ public class ProphecyList {
         return 1;
     }
 
-    public bool IsDoubleThree(int nCount) {
-        AINode pDelete;
+    public bool IsDoubleThree(int nIndex) {
+        AINode pNode;
         AINode pFind;
         int nFlag;
 
@@ -323,19 +323,19 @@ public class ProphecyList {
 
         Random.Range(0, 0);
 
-        pDelete = (AINode)(m_pHead.getNext);
+        pNode = m_pHead.getNext;
 
-        for(nFlag = 0; pDelete.getCount != -99 && nFlag < nCount; pDelete = pDelete.getNext, nFlag++);
+        for(nFlag = 0; pNode.getCount != -99 && nFlag < nIndex; pNode = pNode.getNext, nFlag++);
 
-        if(nCount == nFlag) {
-            if(pDelete.getCount == 2) {
+        if(nIndex == nFlag) {
+            if(pNode.getCount == 2) {
                 nFlag = 0;
                 pFind = m_pHead.getNext;
                 for(; pFind.getCount != -99; pFind = pFind.getNext) {
-                    if((pFind.getX == pDelete.getX) &&
-                            (pFind.getY == pDelete.getY) &&
-                            (pFind.getCount == pDelete.getCount) &&
-                            (pFind.getDirect != pDelete.getDirect)) {
+                    if((pFind.getX == pNode.getX) &&
+                            (pFind.getY == pNode.getY) &&
+                            (pFind.getCount == pNode.getCount) &&
+                            (pFind.getDirect != pNode.getDirect)) {
                         nFlag ++;
                     }
                 }
@@ -351,22 +351,22 @@ public class ProphecyList {
 
     /************************************************************************/
     /* 인덱스에 해당하는 예상 수 LIST의 NODE의 count를 반환한다.
-                    nCount : 인덱스                            범위 : 0 또는 양수
+                    nIndex : 인덱스                            범위 : 0 또는 양수
       /************************************************************************/
-    public int GetCount(int nCount) {
-        AINode pDelete;
+    public int GetCount(int nIndex) {
+        AINode pNode;
         int nFlag = 0;
 
         if(m_nCount == 0) {
             return -1;
         }
 
-        pDelete = (AINode)(m_pHead.getNext);
+        pNode = m_pHead.getNext;
 
-        for(; pDelete.getCount != -99 && nFlag < nCount; pDelete = pDelete.getNext, nFlag++);
+        for(; pNode.getCount != -99 && nFlag < nIndex; pNode = pNode.getNext, nFlag++);
 
-        if(nCount == nFlag)  {
-            return pDelete.getCount;
+        if(nIndex == nFlag)  {
+            return pNode.getCount;
         }
         else {
             return -1;
@@ -375,22 +375,22 @@ public class ProphecyList {
 
     /************************************************************************/
     /* 인덱스에 해당하는 예상 수 LIST의 NODE의 X를 반환한다.
-                    nCount : 인덱스                            범위 : 0 또는 양수
+                    nIndex : 인덱스                            범위 : 0 또는 양수
       /************************************************************************/
-    public int GetX(int nCount) {
-        AINode pDelete;
+    public int GetX(int nIndex) {
+        AINode pNode;
         int nFlag = 0;
 
         if(m_nCount == 0) {
             return -1;
         }
 
-        pDelete = (AINode)(m_pHead.getNext);
+        pNode = m_pHead.getNext;
 
-        for(; pDelete.getCount != -99 && nFlag < nCount; pDelete = pDelete.getNext, nFlag++);
+        for(; pNode.getCount != -99 && nFlag < nIndex; pNode = pNode.getNext, nFlag++);
 
-        if(nCount == nFlag)  {
-            return pDelete.getX;
+        if(nIndex == nFlag)  {
+            return pNode.getX;
         }
         else {
             return -1;
@@ -399,22 +399,22 @@ public class ProphecyList {
 
     /************************************************************************/
     /* 인덱스에 해당하는 예상 수 LIST의 NODE의 Y를 반환한다.
-                    nCount : 인덱스                            범위 : 0 또는 양수
+                    nIndex : 인덱스                            범위 : 0 또는 양수
       /************************************************************************/
-    public int GetY(int nCount) {
-        AINode pDelete;
+    public int GetY(int nIndex) {
+        AINode pNode;
         int nFlag = 0;
 
         if(m_nCount == 0) {
             return -1;
         }
 
-        pDelete = (AINode)(m_pHead.getNext);
+        pNode = m_pHead.getNext;
 
-        for(; pDelete.getCount != -99 && nFlag < nCount; pDelete = pDelete.getNext, nFlag++);
+        for(; pNode.getCount != -99 && nFlag < nIndex; pNode = pNode.getNext, nFlag++);
 
-        if(nCount == nFlag)  {
-            return pDelete.getY;
+        if(nIndex == nFlag)  {
+            return pNode.getY;
         }
         else {
             return -1;
@@ -440,8 +440,8 @@ public class ProphecyList {
         pBegin = m_pHead.getNext;
 
         while(pBegin != m_pTail) {
-            nCurrent = (int)(pBegin.getCount);
-            nEqualCount = (int)1;
+            nCurrent = pBegin.getCount;
+            nEqualCount = 1;
             
             for(pMove = pBegin.getNext; pMove != m_pTail; pMove = pMove.getNext) {
                 if(pMove.getCount == nCurrent) {
