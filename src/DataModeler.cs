@@ -84,8 +84,8 @@ public class DataModeler : MonoBehaviour {
 
 		int nCount = 0;
 
-		foreach (string strPrefab in arrayPref) {
-			if (PlayerPrefs.HasKey (strPrefab)) {
+		foreach (string strKey in arrayPref) {
+			if (PlayerPrefs.HasKey (strKey)) {
 				nCount++;
 			}
 		}

@@ -10,18 +10,14 @@ public class SecureStore : MonoBehaviour
 {	
 	public static int ConvertStrToInt(string strText)
 	{
-		int nReturn = int.Parse (strText);		
-
-		return nReturn;			
+		return int.Parse (strText);			
 	}
 
 	public static float ConvertStrToFloat(string strText)
 	{
-		string strInteger = System.Text.RegularExpressions.Regex.Replace(strText, "[^-\\d*\\.]", string.Empty);
+		string strNumber = System.Text.RegularExpressions.Regex.Replace(strText, "[^-\\d*\\.]", string.Empty);
 		
-		float fReturn = float.Parse (strInteger);	 
-		
-		return fReturn;			
+		return float.Parse (strNumber);			
 	}
 		
 	public static void ClearAll()
